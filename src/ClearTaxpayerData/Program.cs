@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Windows.Forms;
 
 namespace ClearTaxpayerData
@@ -138,6 +140,41 @@ namespace ClearTaxpayerData
             else if (internetAvailable == true)
                 MessageBox.Show("Internal Error: CheckSoftwareVersion: blnMatch and blnTest both false\n\n");
 
+        }
+    }
+
+    static class Program
+    {
+        /// <summary>
+        /// Checks the version, then clears the installations ("uts??" folders) under each root
+        /// given on the command line and searches those roots for backups. "/preview" only lists.
+        /// </summary>
+        [STAThread]
+        static void Main(string[] args)
+        {
+            Application.EnableVisualStyles();
+
+            CheckSoftwareVersion checkVersion = new CheckSoftwareVersion();
+            checkVersion.DetermineSoftwareVersion();
+            if (checkVersion.ExitProgram)
+                return;
+
+            StatusWindow statusWindow = new StatusWindow();
+            statusWindow.twInstallationsCTD = new List<string>();
+            statusWindow.twBackupsCTD = new List<string>();
+            foreach (string arg in args)
+            {
+                if (arg.ToLower() == "/preview")
+                {
+                    statusWindow.previewOnly = true;
+                }
+                else
+                {
+                    statusWindow.twInstallationsCTD.AddRange(Directory.GetDirectories(arg, "uts??"));
+                    statusWindow.twBackupsCTD.Add(arg);
+                }
+            }
+            Application.Run(statusWindow);
         }
     }
 }
