@@ -37,6 +37,11 @@ namespace ClearTaxpayerData.Tests
             StartUiThread(() =>
             {
                 form = create();
+                // Mono's queue of BeginInvoke calls reorders them when it grows while wrapped (its
+                // Grow copies the ring from index 0); growing it once while empty keeps their order.
+                IntPtr handle = form.Handle;
+                for (int i = 0; i < 1000; i++)
+                    form.BeginInvoke(new MethodInvoker(() => { }));
                 form.Shown += (s, e) => shown.Set();
                 Application.Run(form);
             });
@@ -67,7 +72,8 @@ namespace ClearTaxpayerData.Tests
                     return lines;
                 Thread.Sleep(100);
             }
-            throw new TimeoutException("No line with \"" + text + "\":\n" + string.Join("\n", Lines(form, "statusListBox")));
+            throw new TimeoutException("No line with \"" + text + "\":\n" + string.Join("\n", Lines(form, "statusListBox"))
+                + "\nForms: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ":" + f.Visible + ":" + f.IsDisposed)));
         }
 
         /// <summary>

@@ -60,7 +60,7 @@ namespace ClearTaxpayerData.Tests
 
                 var previewed = lines.Where(l => l.StartsWith("Preview Would be deleted: "))
                                      .Select(l => l.Replace('\\', '/')).ToList();
-                Assert.Equal(ReturnFiles.Length, previewed.Count);
+                Assert.True(ReturnFiles.Length == previewed.Count, string.Join("\n", lines));
                 Assert.All(ReturnFiles, f => Assert.Contains(previewed, l => l.EndsWith(f)));
                 Assert.All(ReturnFiles.Concat(KeptFiles), f => Assert.True(tree.Exists(f), f));
                 Assert.DoesNotContain(lines, l => l.Contains("Program Finished"));
