@@ -49,10 +49,22 @@ namespace ClearTaxpayerData.Tests
             return form;
         }
 
+        /// <summary>
+        /// Runs f on the form's thread; a thread that no longer answers fails the test instead of
+        /// hanging it.
+        /// </summary>
+        public static T Call<T>(Form form, Func<T> f)
+        {
+            IAsyncResult call = form.BeginInvoke(f);
+            if (!call.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(30)))
+                throw new TimeoutException("The form's thread does not answer: " + form.Text);
+            return (T)form.EndInvoke(call);
+        }
+
         public static List<string> Lines(Form form, string listBoxName)
         {
-            return (List<string>)form.Invoke(new Func<List<string>>(() =>
-                ((ListBox)form.Controls[listBoxName]).Items.Cast<object>().Select(o => o.ToString()).ToList()));
+            return Call(form, () =>
+                ((ListBox)form.Controls[listBoxName]).Items.Cast<object>().Select(o => o.ToString()).ToList());
         }
 
         /// <summary>
@@ -72,8 +84,7 @@ namespace ClearTaxpayerData.Tests
                     return lines;
                 Thread.Sleep(100);
             }
-            throw new TimeoutException("No line with \"" + text + "\":\n" + string.Join("\n", Lines(form, "statusListBox"))
-                + "\nForms: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ":" + f.Visible + ":" + f.IsDisposed)));
+            throw new TimeoutException("No line with \"" + text + "\":\n" + string.Join("\n", Lines(form, "statusListBox")));
         }
 
         /// <summary>
@@ -115,8 +126,11 @@ namespace ClearTaxpayerData.Tests
         /// </summary>
         public static void Click(Form dialog, string buttonText)
         {
-            dialog.Invoke(new MethodInvoker(() =>
-                dialog.Controls.OfType<Button>().First(b => b.Text == buttonText).PerformClick()));
+            Call(dialog, () =>
+            {
+                dialog.Controls.OfType<Button>().First(b => b.Text == buttonText).PerformClick();
+                return true;
+            });
             Stopwatch watch = Stopwatch.StartNew();
             while (!dialog.IsDisposed && dialog.Visible && watch.Elapsed < TimeSpan.FromSeconds(10))
                 Thread.Sleep(50);
@@ -124,7 +138,11 @@ namespace ClearTaxpayerData.Tests
 
         public static void Close(Form form)
         {
-            form.Invoke(new MethodInvoker(form.Close));
+            Call(form, () =>
+            {
+                form.Close();
+                return true;
+            });
             Stopwatch watch = Stopwatch.StartNew();
             while (!form.IsDisposed && watch.Elapsed < TimeSpan.FromSeconds(10))
                 Thread.Sleep(50);

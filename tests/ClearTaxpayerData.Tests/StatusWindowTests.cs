@@ -114,16 +114,19 @@ namespace ClearTaxpayerData.Tests
                 StatusWindow window = FormDriver.Show(() => tree.StatusWindow(true));
                 var lines = FormDriver.WaitForLine(window, "Completed Deleting Files.", Unexpected);
 
-                window.Invoke(new MethodInvoker(() => ((CheckBox)window.Controls["checkBoxSave"]).Checked = true));
                 Button save = (Button)window.Controls["btnGenLogFile"];
-                Assert.Equal("Save", (string)window.Invoke(new System.Func<string>(() => save.Text)));
+                Assert.Equal("Save", FormDriver.Call(window, () =>
+                {
+                    ((CheckBox)window.Controls["checkBoxSave"]).Checked = true;
+                    return save.Text;
+                }));
                 window.BeginInvoke(new MethodInvoker(save.PerformClick));
 
                 // the user types the file's path into the save dialog's file name box
                 Form dialog = FormDriver.WaitForDialog(window, System.TimeSpan.FromSeconds(20));
                 Assert.NotNull(dialog);
-                dialog.Invoke(new MethodInvoker(() => dialog.Controls.OfType<ComboBox>()
-                    .First(c => c.Text.EndsWith(".log")).Text = log));
+                FormDriver.Call(dialog, () => dialog.Controls.OfType<ComboBox>()
+                    .First(c => c.Text.EndsWith(".log")).Text = log);
                 FormDriver.Click(dialog, "Save");
                 FormDriver.Close(window);
 

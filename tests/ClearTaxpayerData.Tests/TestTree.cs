@@ -54,6 +54,10 @@ namespace ClearTaxpayerData.Tests
             window.twInstallationsCTD = new System.Collections.Generic.List<string>(Directory.GetDirectories(Root, "uts??"));
             window.twBackupsCTD = new System.Collections.Generic.List<string> { Root };
             window.previewOnly = previewOnly;
+            // Kept clear of where the dialogs open: Mono's X11 driver can race when a dialog of the
+            // background thread uncovers a window of the UI thread as it closes.
+            window.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
+            window.Location = new System.Drawing.Point(800, 600);
             return window;
         }
 
