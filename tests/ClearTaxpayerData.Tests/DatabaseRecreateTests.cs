@@ -61,7 +61,7 @@ namespace ClearTaxpayerData.Tests
             {
                 string message = null;
                 StatusWindow window = FormDriver.Show(() => tree.StatusWindow(false));
-                var lines = FormDriver.WaitForLine(window, "Program Finished", dialog =>
+                FormDriver.WaitForLine(window, "Program Finished", dialog =>
                 {
                     message = FormDriver.Text(dialog);
                     return "OK";

@@ -76,7 +76,7 @@ namespace ClearTaxpayerData.Tests
             Stopwatch watch = Stopwatch.StartNew();
             while (watch.Elapsed < TimeSpan.FromSeconds(60))
             {
-                Form dialog = WaitForDialog(form, TimeSpan.Zero);
+                Form dialog = WaitForDialog(TimeSpan.Zero);
                 if (dialog != null)
                     Click(dialog, answer(dialog));
                 List<string> lines = Lines(form, "statusListBox");
@@ -90,14 +90,14 @@ namespace ClearTaxpayerData.Tests
         /// <summary>
         /// The first visible form other than a status window, or null when none opens in time.
         /// </summary>
-        public static Form WaitForDialog(Form owner, TimeSpan timeout)
+        public static Form WaitForDialog(TimeSpan timeout)
         {
             Stopwatch watch = Stopwatch.StartNew();
             do
             {
                 try
                 {
-                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != owner && !(f is StatusWindow) && f.Visible);
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is StatusWindow) && f.Visible);
                     if (dialog != null)
                         return dialog;
                 }

@@ -60,7 +60,7 @@ namespace ClearTaxpayerData.Tests
 
                 var previewed = lines.Where(l => l.StartsWith("Preview Would be deleted: "))
                                      .Select(l => l.Replace('\\', '/')).ToList();
-                Assert.True(ReturnFiles.Length == previewed.Count, string.Join("\n", lines));
+                Assert.Equal(ReturnFiles.Length, previewed.Count);
                 Assert.All(ReturnFiles, f => Assert.Contains(previewed, l => l.EndsWith(f)));
                 Assert.All(ReturnFiles.Concat(KeptFiles), f => Assert.True(tree.Exists(f), f));
                 Assert.DoesNotContain(lines, l => l.Contains("Program Finished"));
@@ -123,7 +123,7 @@ namespace ClearTaxpayerData.Tests
                 window.BeginInvoke(new MethodInvoker(save.PerformClick));
 
                 // the user types the file's path into the save dialog's file name box
-                Form dialog = FormDriver.WaitForDialog(window, System.TimeSpan.FromSeconds(20));
+                Form dialog = FormDriver.WaitForDialog(System.TimeSpan.FromSeconds(20));
                 Assert.NotNull(dialog);
                 FormDriver.Call(dialog, () => dialog.Controls.OfType<ComboBox>()
                     .First(c => c.Text.EndsWith(".log")).Text = log);

@@ -69,7 +69,7 @@ namespace ClearTaxpayerData.Tests
         {
             CheckSoftwareVersion check = new CheckSoftwareVersion();
             Thread ui = FormDriver.StartUiThread(check.DetermineSoftwareVersion);
-            Form box = FormDriver.WaitForDialog(null, TimeSpan.FromSeconds(60));
+            Form box = FormDriver.WaitForDialog(TimeSpan.FromSeconds(60));
             Assert.NotNull(box);
             string text = FormDriver.Text(box);
             FormDriver.Click(box, button);

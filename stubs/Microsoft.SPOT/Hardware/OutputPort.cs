@@ -4,12 +4,10 @@ namespace Microsoft.SPOT.Hardware
 {
     public class OutputPort
     {
-        private readonly Cpu.Pin pin;
         private bool state;
 
         public OutputPort(Cpu.Pin portId, bool initialState)
         {
-            pin = portId;
             state = initialState;
         }
 
