@@ -48,7 +48,7 @@ namespace ClearTaxpayerData
                 blnInternetConnAvailable = true;
 
                 // The version is what follows the name on the first line that holds it,
-                // e.g. "Clear TaxPayer Data Version 1.0 12/10" gives "1.0 12/10".
+                // e.g. "Clear TaxPayer Data Version 1.0 (12/10)" gives "1.0 (12/10)".
                 foreach (string line in strVersionFile.Split('\n'))
                 {
                     int index = line.IndexOf(productVersionName);

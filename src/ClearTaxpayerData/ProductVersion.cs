@@ -116,10 +116,10 @@ namespace ClearTaxpayerData
         {
             bool blnSuccess = false;
 
-            // Matches "Major.Minor Month/Year". For example, "12.3 (01/12)" gives 12, 3, 1 and 12,
-            // and a four-digit year is kept as written.
+            // Matches "Major.Minor Month/Year", the Month/Year with or without parentheses. For
+            // example, "12.3 (01/12)" gives 12, 3, 1 and 12, and a four-digit year is kept as written.
             Regex productVersionRx = new Regex(@"(?<Major>\d{1,2})\." +
-            @"(?<Minor>\d{1,2})" + @"\s+" + //Major.Minor [space] 
+            @"(?<Minor>\d{1,2})" + @"\s+\(?" + //Major.Minor [space] (
             @"(?<Month>\d{1,2})/" + //Month/
             @"(?<Year>(?:\d{4}" + "|" + @"\d{2}))(?x)  # Major.Minor (Month/Year)",
             RegexOptions.IgnoreCase
@@ -176,7 +176,7 @@ namespace ClearTaxpayerData
 
         public bool Equals(ProductVersion rhs)
         {
-            return this.Major >= rhs.Major && this.Minor >= rhs.Minor;
+            return this.Major > rhs.Major || (this.Major == rhs.Major && this.Minor >= rhs.Minor);
         }
     }
 }

@@ -138,7 +138,7 @@ namespace ClearTaxpayerData
                 }
             }
             else if (internetAvailable == true)
-                MessageBox.Show("Internal Error: CheckSoftwareVersion: blnMatch and blnTest both false\n\n");
+                MessageBox.Show("Not able to determine Web software version for:\n" + ErrorMessage);
 
         }
     }

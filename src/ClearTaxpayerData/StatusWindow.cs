@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
@@ -15,15 +16,15 @@ namespace ClearTaxpayerData
     public partial class StatusWindow : Form
     {
         /// <summary>
-        /// Guards only the hand-off of queued messages between the background thread and the UI
-        /// thread's dequeue, and the read of currentDirDepth.
+        /// Guards the UI thread's dequeue of queued messages and the read of currentDirDepth; the
+        /// queue itself is safe to fill from the background thread while it is drained.
         /// </summary>
         private readonly object Lock = new object();
         /// <summary>
         /// Filled on the background thread and drained one item per AddListBoxLine call, so every
         /// Enqueue is paired with one BeginInvoke of AddListBoxLine.
         /// </summary>
-        Queue<string> listBoxMessages1 = new Queue<string>();
+        ConcurrentQueue<string> listBoxMessages1 = new ConcurrentQueue<string>();
         /// <summary>
         /// Written by TraverseTree with the stack size, read by SearchMotion to draw the progress
         /// bar.
@@ -130,7 +131,7 @@ namespace ClearTaxpayerData
                 
                 lock (Lock)
                 {
-                    strMessage = listBoxMessages1.Dequeue();
+                    listBoxMessages1.TryDequeue(out strMessage);
                 }
 
                 // Must stay outside the lock, because it touches the control only on the UI
@@ -271,11 +272,11 @@ namespace ClearTaxpayerData
                     // "s".
                     twInstall = twInstall.ToLower();
 
-                    // Takes the text from the first "u" onward. This is the key that
+                    // Takes the text from the last "u" onward. This is the key that
                     // DoTwDatabaseRecreate matches against the installation list.
                     string strTWFolder = GetTWInfo(twInstall, "u", 0);
-                    // Takes the text after the first "s" and converts it to an int. For example, a
-                    // path whose first "s" is followed by "12" gives a year of 12. Text that is
+                    // Takes the text after the last "s" and converts it to an int. For example, a
+                    // path whose last "s" is followed by "12" gives a year of 12. Text that is
                     // not numeric makes Convert.ToInt32 throw on the background thread.
                     string strTWYear = GetTWInfo(twInstall, "s", 1);
 
@@ -311,10 +312,10 @@ namespace ClearTaxpayerData
         /// <returns></returns>
         private static string GetTWInfo(string strTWInstall, string chrSearch, int indexOffset)
         {
-            // If chrSearch is absent, IndexOf returns -1, so with an offset of 0 the whole string
+            // If chrSearch is absent, LastIndexOf returns -1, so with an offset of 0 the whole string
             // comes back and with an offset of 1 the first character is dropped.
             int strInstLength = strTWInstall.Length;
-            int indexOf = strTWInstall.IndexOf(chrSearch) + indexOffset;
+            int indexOf = strTWInstall.LastIndexOf(chrSearch) + indexOffset;
             char[] rhSide = new char[strInstLength - indexOf];
             strTWInstall.CopyTo(indexOf, rhSide, 0, strInstLength - indexOf);
 
@@ -749,7 +750,7 @@ namespace ClearTaxpayerData
 
             foreach(string bf in backupAllFileResults)
             {
-                if ((File.GetAttributes(bf) & FileAttributes.ReadOnly)
+                if (!previewOnly && (File.GetAttributes(bf) & FileAttributes.ReadOnly)
                     == FileAttributes.ReadOnly)
                 {
                     // attempt to change file to get around read only attribute

@@ -7,11 +7,11 @@ namespace ClearTaxpayerData.Tests
     /// <summary>
     /// A tree of one installation under the temp folder. Names follow the code exactly, and where
     /// the code writes one folder in several cases, one real folder gets symlinks for the others
-    /// (see ../shared/PROJECT.md). The root's own name holds no 'u' or 's'.
+    /// (see ../shared/PROJECT.md). The root's own name holds a 'u' and an 's', as a user's folder does.
     /// </summary>
     class TestTree : IDisposable
     {
-        public readonly string Root = Path.Combine(Path.GetTempPath(), "ctd" + Guid.NewGuid().ToString("N").Substring(0, 12));
+        public readonly string Root = Path.Combine(Path.GetTempPath(), "usersctd" + Guid.NewGuid().ToString("N").Substring(0, 12));
         public readonly string Installation;
 
         public TestTree(string installationName)

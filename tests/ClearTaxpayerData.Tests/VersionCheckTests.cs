@@ -77,11 +77,18 @@ namespace ClearTaxpayerData.Tests
             return Tuple.Create(text, check.ExitProgram);
         }
 
-        [Fact]
-        public void PublishedVersionEqualToTheBuildsIsUpToDate()
+        /// <summary>
+        /// {0}.{1} is the build's version; {2}.{3} is an older major version with a higher minor.
+        /// </summary>
+        [Theory]
+        [InlineData("{0}.{1} 12/10")]
+        [InlineData("{0}.{1} (12/10)")]
+        [InlineData("{2}.{3} 12/10")]
+        public void PublishedVersionNoNewerThanTheBuildsIsUpToDate(string published)
         {
             Version build = typeof(CheckSoftwareVersion).Assembly.GetName().Version;
-            Publish("Some other product 9.9 01/20\r\nClear TaxPayer Data Version " + build.Major + "." + build.Minor + " 12/10\r\n");
+            Publish("Some other product 9.9 01/20\r\nClear TaxPayer Data Version "
+                    + string.Format(published, build.Major, build.Minor, build.Major - 1, build.Minor + 5) + "\r\n");
 
             Tuple<string, bool> answer = Check("OK");
 
