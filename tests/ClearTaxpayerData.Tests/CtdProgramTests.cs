@@ -7,7 +7,7 @@ using Xunit;
 namespace ClearTaxpayerData.Tests
 {
     /// <summary>
-    /// The device program's handshake cycle (J7), through CTD.Program.Main on the framework's
+    /// The device program's handshake cycle, through CTD.Program.Main on the framework's
     /// stand-in, with the console captured.
     /// </summary>
     public class CtdProgramTests

@@ -5,7 +5,7 @@ using Xunit;
 namespace ClearTaxpayerData.Tests
 {
     /// <summary>
-    /// The database rebuild after a live run (J5), through the status window, on an installation
+    /// The database rebuild after a live run, through the status window, on an installation
     /// of year 10 that holds the tax program's stand-in (stubs/tax-program.sh) as TWW10.exe.
     /// </summary>
     public class DatabaseRecreateTests

@@ -6,7 +6,7 @@ using Xunit;
 namespace ClearTaxpayerData.Tests
 {
     /// <summary>
-    /// Clearing (J2), preview (J3), the backup search (J4) and the log (J6), each through a status
+    /// Clearing, preview, the backup search and the log, each through a status
     /// window shown as the program shows it, so that its Load starts the work.
     /// </summary>
     public class StatusWindowTests

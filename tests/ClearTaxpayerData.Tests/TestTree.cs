@@ -6,8 +6,8 @@ namespace ClearTaxpayerData.Tests
 {
     /// <summary>
     /// A tree of one installation under the temp folder. Names follow the code exactly, and where
-    /// the code writes one folder in several cases, one real folder gets symlinks for the others
-    /// (see ../shared/PROJECT.md). The root's own name holds a 'u' and an 's', as a user's folder does.
+    /// the code writes one folder in several cases, one real folder gets symlinks for the others,
+    /// as the README says. The root's own name holds a 'u' and an 's', as a user's folder does.
     /// </summary>
     class TestTree : IDisposable
     {

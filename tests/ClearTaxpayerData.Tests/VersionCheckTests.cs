@@ -10,7 +10,7 @@ using Xunit;
 namespace ClearTaxpayerData.Tests
 {
     /// <summary>
-    /// The version check at start (J1), through CheckSoftwareVersion.DetermineSoftwareVersion,
+    /// The version check at start, through CheckSoftwareVersion.DetermineSoftwareVersion,
     /// with the web proxy pointing at a listener of the test's own on 127.0.0.1.
     /// </summary>
     public class VersionCheckTests : IDisposable
