@@ -83,20 +83,20 @@ namespace ClearTaxpayerData
             {
                 string PCver = Application.ProductVersion;
 
-                string notused = "";
-                ProductVersion intCtdWebProductVersion = new ProductVersion(strWebProductVersion);
+                string upToDateMessage = "";
+                ProductVersion WebProductVersion = new ProductVersion(strWebProductVersion);
                 ProductVersion PCProductVersion = new ProductVersion(PCver);
 
                 // Equality is decided by ProductVersion.Equals on the parsed web and PC version
                 // strings.
-                Boolean match = PCProductVersion.Equals(intCtdWebProductVersion);
+                Boolean match = PCProductVersion.Equals(WebProductVersion);
 
                 if ((blnValidWebVersion == true))
                 {
                     if (match) // product versions match
                     {
-                        notused = string.Format("Application is currently up to date\n\nSoftware version is {0}.{1}", PCProductVersion.Major, PCProductVersion.Minor);
-                        MessageBox.Show(notused);
+                        upToDateMessage = string.Format("Application is currently up to date\n\nSoftware version is {0}.{1}", PCProductVersion.Major, PCProductVersion.Minor);
+                        MessageBox.Show(upToDateMessage);
                         // Returning here leaves ExitProgram false, so the program continues after
                         // the up-to-date notice.
                         return;
@@ -115,8 +115,8 @@ namespace ClearTaxpayerData
                                             "\n    and look for:   " + ProductVersionName + " Version {4}.{5}\n\n" + ProductName +
                                             " may or may not work with the verson of the Utility\nthat you have on your PC.\n\nUpdate to latest version? <Yes> or \nContinue with program <No>";
 
-                    string messageFIN = string.Format(message, PCProductVersion.Major, PCProductVersion.Minor, intCtdWebProductVersion.Major,
-                                                    intCtdWebProductVersion.Minor, intCtdWebProductVersion.Major, intCtdWebProductVersion.Minor);
+                    string messageFIN = string.Format(message, PCProductVersion.Major, PCProductVersion.Minor, WebProductVersion.Major,
+                                                    WebProductVersion.Minor, WebProductVersion.Major, WebProductVersion.Minor);
 
                     DialogResult dr = MessageBox.Show(messageFIN, "Update Software", MessageBoxButtons.YesNo,
                                                       MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
