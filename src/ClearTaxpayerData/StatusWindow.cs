@@ -306,22 +306,20 @@ namespace ClearTaxpayerData
         /// This function parses TW install strings
         /// </summary>
         /// <param name="strTWInstall">This is the TW install string to parse</param>
-        /// <param name="chrSearch">The search string you want (e.g., "u", or "s")</param>
+        /// <param name="strSearch">The search string you want (e.g., "u", or "s")</param>
         /// <param name="indexOffset">And search offset in bytes. In other varibles, this is how much of the
         /// ordinal position of the search string should be offset to get the field we want</param>
         /// <returns></returns>
-        private static string GetTWInfo(string strTWInstall, string chrSearch, int indexOffset)
+        private static string GetTWInfo(string strTWInstall, string strSearch, int indexOffset)
         {
-            // If chrSearch is absent, LastIndexOf returns -1, so with an offset of 0 the whole string
+            // If strSearch is absent, LastIndexOf returns -1, so with an offset of 0 the whole string
             // comes back and with an offset of 1 the first character is dropped.
-            int strInstLength = strTWInstall.Length;
-            int indexOf = strTWInstall.LastIndexOf(chrSearch) + indexOffset;
-            char[] rhSide = new char[strInstLength - indexOf];
-            strTWInstall.CopyTo(indexOf, rhSide, 0, strInstLength - indexOf);
+            int intInstLength = strTWInstall.Length;
+            int indexOf = strTWInstall.LastIndexOf(strSearch) + indexOffset;
+            char[] rhSide = new char[intInstLength - indexOf];
+            strTWInstall.CopyTo(indexOf, rhSide, 0, intInstLength - indexOf);
 
-            string strRHS = new string(rhSide);
-
-            return strRHS;
+            return new string(rhSide);
         }
 
         private void DoTwDatabaseRecreate(string strFolder, string strYear, string strTWInstall)
@@ -840,12 +838,12 @@ namespace ClearTaxpayerData
                 {
                     try
                     {
-                        foreach (string bakFileExtension in backupFileString)
+                        foreach (string bakFileName in backupFileString)
                         {
                             // Compares the end of the path against whole names such as
                             // "backup.001", so "mybackup.001" also matches. A file can be added
                             // more than once only if it matches several names.
-                            if (file.ToLower().EndsWith(bakFileExtension))
+                            if (file.ToLower().EndsWith(bakFileName))
                             {
                                 backupFileList.Add(file);
                             }
